@@ -4,7 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 
 using bc_e = BlueCieloECM;
-using bci = bc_e.InnoCielo.Interop;
+using bci = BlueCieloECM.InnoCielo.Interop;
 
 using PrileTro;
 

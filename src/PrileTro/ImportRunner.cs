@@ -942,7 +942,7 @@ namespace PrileTro
                     {
                         item.Status = FileListItem.DocStatus.StatOK;
                     }
-                    else if (item.Status == FileListItem.DocStatus.StatNone)
+                    else if (item.Status == FileListItem.DocStatus.NotSet)
                     {
                         item.Status = FileListItem.DocStatus.StatOK;
                     }

@@ -1,0 +1,10 @@
+using Xunit;
+
+namespace PrileTro.Tests
+{
+    public class WizardTests
+    {
+        [Fact]
+        public void Placeholder() { }
+    }
+}
