@@ -368,7 +368,7 @@ namespace PrileTro
 								{
 									// The COM wrapper for the address is released in finally, so
 									// it is freed even when AuthenticateVault throws.
-									Marshal.FinalReleaseComObject(address);
+									Shared.ReleaseComObject(address, true);
 									address = null;
 								}
 							}

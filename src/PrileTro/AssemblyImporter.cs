@@ -272,7 +272,7 @@ namespace PrileTro
                             objAdd.Deactivate();
                             break;
                         }
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(objAdd);
+                        Helpers.Shared.ReleaseComObject(objAdd);
                     }
                 }
             }
@@ -300,7 +300,7 @@ namespace PrileTro
             bool fret = false;
             if (m_objInventor == null)
             {
-                Type invAppType = Type.GetTypeFromProgID("Inventor.Application");
+                Type invAppType = Helpers.Shared.GetTypeFromProgID("Inventor.Application");
                 if (invAppType != null)
                 {
                     m_objInventor = Activator.CreateInstance(invAppType) as Inventor.Application;
@@ -348,7 +348,7 @@ namespace PrileTro
                     if (iInvDoc != null)
                     {
                         iInvDoc.Close(false);
-                        System.Runtime.InteropServices.Marshal.FinalReleaseComObject(iInvDoc);
+                        Helpers.Shared.ReleaseComObject(iInvDoc, true);
                     }
 
                 }
@@ -379,7 +379,7 @@ namespace PrileTro
                 {
                     try
                     {
-                        Type invAppType = Type.GetTypeFromProgID("Inventor.ApprenticeServer");
+                        Type invAppType = Helpers.Shared.GetTypeFromProgID("Inventor.ApprenticeServer");
                         if (invAppType != null)
                         {
                             ApprSrv = Activator.CreateInstance(invAppType);
@@ -969,7 +969,7 @@ namespace PrileTro
         {
             if (DocUpdate != null)
             {
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(DocUpdate);
+                Helpers.Shared.ReleaseComObject(DocUpdate, true);
                 DocUpdate = null;
             }
         }
@@ -978,7 +978,7 @@ namespace PrileTro
         {
             if (ApprSrv != null)
             {
-                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(ApprSrv);
+                Helpers.Shared.ReleaseComObject(ApprSrv, true);
                 ApprSrv = null;
             }
         }
@@ -1011,7 +1011,7 @@ namespace PrileTro
             }
             if (mvarLinkWorkSpace != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(mvarLinkWorkSpace);
+                Helpers.Shared.ReleaseComObject(mvarLinkWorkSpace);
                 mvarLinkWorkSpace = null;
             }
         }
@@ -1037,7 +1037,7 @@ namespace PrileTro
 
                 if (mvarLinkWorkSpace != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(mvarLinkWorkSpace);
+                    Helpers.Shared.ReleaseComObject(mvarLinkWorkSpace);
                     mvarLinkWorkSpace = null;
                 }
 

@@ -271,7 +271,7 @@ namespace PrileTro
                         }
                         else if (docUpdate.IsValidDocAccess[fileName])
                         {
-                            Marshal.FinalReleaseComObject(docAccess);
+                            Shared.ReleaseComObject(docAccess, true);
                             docAccess = null;
                         }
                         else
@@ -301,7 +301,7 @@ namespace PrileTro
                                 item.MsgTxt = Shared.errorTxt;
                                 if (docAccess != null)
                                 {
-                                    Marshal.FinalReleaseComObject(docAccess);
+                                    Shared.ReleaseComObject(docAccess, true);
                                     docAccess = null;
                                 }
                                 process = false;
@@ -350,9 +350,9 @@ namespace PrileTro
                                         if (!asmImporter.GetAlreadyImported(refPath, ref importedPath))
                                             asmImporter.AddNewListEntry(refPath, childLevel, item.Number);
                                     }
-                                    Marshal.ReleaseComObject(references[i]);
+                                    Shared.ReleaseComObject(references[i]);
                                 }
-                                Marshal.ReleaseComObject(references);
+                                Shared.ReleaseComObject(references);
                             }
                         }
                         catch (COMException ex)
@@ -427,7 +427,7 @@ namespace PrileTro
             // many files.
             asmImporter.CloseDocUpdate();
             if (docAccess != null)
-                Marshal.FinalReleaseComObject(docAccess);
+                Shared.ReleaseComObject(docAccess, true);
         }
 
         /// <summary>
@@ -1220,10 +1220,10 @@ namespace PrileTro
                             string newPath = string.Empty;
                             if (GetWhereImported(rootOrgPath, references[i].Path, parent, ref newPath))
                                 references[i].Path = newPath;
-                            Marshal.ReleaseComObject(references[i]);
+                            Shared.ReleaseComObject(references[i]);
                         }
                     }
-                    Marshal.ReleaseComObject(references);
+                    Shared.ReleaseComObject(references);
                 }
             }
             catch (COMException ex)
@@ -1309,7 +1309,7 @@ namespace PrileTro
                                 }
                                 else if (docUpdate.IsValidDocAccess[destFile])
                                 {
-                                    Marshal.FinalReleaseComObject(docAccess);
+                                    Shared.ReleaseComObject(docAccess, true);
                                     docAccess = null;
                                 }
                                 else
@@ -1368,7 +1368,7 @@ namespace PrileTro
                                         item.MsgTxt = Shared.errorTxt;
                                         if (docAccess != null)
                                         {
-                                            Marshal.FinalReleaseComObject(docAccess);
+                                            Shared.ReleaseComObject(docAccess, true);
                                             docAccess = null;
                                         }
                                         ok = false;
@@ -1433,10 +1433,10 @@ namespace PrileTro
                                                         {
                                                             if (!references[i].IsResolved)
                                                                 unresolved.Add(references[i].Path);
-                                                            Marshal.ReleaseComObject(references[i]);
+                                                            Shared.ReleaseComObject(references[i]);
                                                         }
                                                     }
-                                                    Marshal.ReleaseComObject(references);
+                                                    Shared.ReleaseComObject(references);
                                                 }
                                             }
                                             catch
@@ -1517,7 +1517,7 @@ namespace PrileTro
 
             if (docAccess != null)
             {
-                Marshal.FinalReleaseComObject(docAccess);
+                Shared.ReleaseComObject(docAccess, true);
                 docAccess = null;
             }
             asmImporter.CloseDocUpdate();

@@ -101,6 +101,58 @@ namespace PrileTro.Helpers
         private static int FNameNum { get; set; }
 
         /// <summary>
+        /// Releases a COM wrapper, with a final release when fFinal is set. An object that is not a
+        /// COM wrapper is left to the garbage collector.
+        /// </summary>
+        public static void ReleaseComObject(object comObject, bool fFinal = false)
+        {
+            if (comObject != null && Marshal.IsComObject(comObject))
+            {
+                if (fFinal)
+                    Marshal.FinalReleaseComObject(comObject);
+                else
+                    Marshal.ReleaseComObject(comObject);
+            }
+        }
+
+        /// <summary>
+        /// The type registered for a ProgID. Where the runtime has no COM activation, the loaded
+        /// class that carries [ProgId] with that ProgID; null when there is none.
+        /// </summary>
+        public static Type GetTypeFromProgID(string progID)
+        {
+            try
+            {
+                return Type.GetTypeFromProgID(progID);
+            }
+            catch (NotImplementedException)
+            {
+            }
+
+            foreach (System.Reflection.Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try
+                {
+                    types = asm.GetTypes();
+                }
+                catch (System.Reflection.ReflectionTypeLoadException ex)
+                {
+                    types = ex.Types.Where(t => t != null).ToArray();
+                }
+
+                foreach (Type t in types)
+                {
+                    ProgIdAttribute progIdAttr = t.IsClass ? (ProgIdAttribute)Attribute.GetCustomAttribute(t, typeof(ProgIdAttribute)) : null;
+                    if (progIdAttr != null && progIdAttr.Value == progID)
+                        return t;
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
         /// Resets every remembered "to all" answer; call before each import run so earlier choices
         /// don't carry over.
         /// </summary>
@@ -619,9 +671,9 @@ namespace PrileTro.Helpers
         }
 
         /// <summary>
-        /// For "C:\a\b" the result is destRoot + "\a\b", or "a\b" with no root. For UNC paths the
-        /// server and share, or everything up to the segment after "\Vault,", are dropped. Other
-        /// forms give an empty path. Input shorter than two characters throws.
+        /// For "C:\a\b" and for a rooted "/a/b" the result is destRoot + "\a\b", or "a\b" with no
+        /// root. For UNC paths the server and share, or everything up to the segment after "\Vault,",
+        /// are dropped. Other forms give an empty path. Input shorter than two characters throws.
         /// </summary>
         public static void BuildDestPath(string sourcePath, string destRoot, ref string destPath)
         {
@@ -666,6 +718,13 @@ namespace PrileTro.Helpers
                 }
                 else
                     destPath = destRoot + sSharedPath;
+            }
+            else if (sourcePath.StartsWith("/"))
+            {
+                if (String.IsNullOrEmpty(destRoot))
+                    destPath = sourcePath.Substring(1).Replace("/", "\\");
+                else
+                    destPath = destRoot + sourcePath.Replace("/", "\\");
             }
             else
                 destPath = string.Empty;
