@@ -116,7 +116,6 @@ namespace WizardTab
                 {
                     pages[i].Bounds = ClientRectangle;
                     pages[i].Visible = true;
-                    pages[i].BringToFront();
                 }
                 else
                 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using WizardTab;
 using Xunit;
@@ -65,6 +66,7 @@ namespace PrileTro.Tests
                 Assert.Equal(2, control.SelectedIndex);
 
                 control.BackButton.PerformClick();
+                Assert.Equal("two", control.Pages.Single(page => page.Visible).Title);
                 wizard.CancelNext = true;
                 control.NextButton.PerformClick();
                 Assert.Equal(1, control.SelectedIndex);
