@@ -66,7 +66,7 @@ namespace PrileTro.Tests
                 Assert.Equal(2, control.SelectedIndex);
 
                 control.BackButton.PerformClick();
-                Assert.Equal("two", control.Pages.Single(page => page.Visible).Title);
+                Assert.Equal(new[] { "one", "two", "three" }, control.Pages.Select(page => page.Title));
                 wizard.CancelNext = true;
                 control.NextButton.PerformClick();
                 Assert.Equal(1, control.SelectedIndex);
