@@ -400,7 +400,7 @@ namespace PrileTro
                             string importedPath = null;
                             if (File.Exists(relatedPath) && !asmImporter.GetAlreadyImported(relatedPath, ref importedPath))
                             {
-                                int parentIndex = asmImporter.AddNewListEntry(relatedPath, item.Number - 1, -1);
+                                int parentIndex = asmImporter.AddNewListEntry(relatedPath, item.Level - 1, -1);
                                 item.AddParent(parentIndex);
                             }
                         }
@@ -415,7 +415,7 @@ namespace PrileTro
                             string importedPath = null;
                             if (File.Exists(relatedPath) && !asmImporter.GetAlreadyImported(relatedPath, ref importedPath))
                             {
-                                int parentIndex = asmImporter.AddNewListEntry(relatedPath, item.Number - 1, -1);
+                                int parentIndex = asmImporter.AddNewListEntry(relatedPath, item.Level - 1, -1);
                                 item.AddParent(parentIndex);
                             }
                         }

@@ -74,10 +74,10 @@ namespace PrileTro.Tests
                 Assert.True(partItem.IsChildOf(top.Number));
                 Assert.Equal(11, viewItem.Level);
                 Assert.True(viewItem.IsChildOf(top.Number));
-                // The drawing has no parent, is a parent of the assembly and comes after it.
+                // The drawing has no parent, is a parent of the assembly and sits one level above it.
                 Assert.True(top.IsChildOf(drawingItem.Number));
                 Assert.False(drawingItem.IsChildOf(top.Number));
-                Assert.True(drawingItem.Level < top.Level);
+                Assert.Equal(top.Level - 1, drawingItem.Level);
             }
         }
     }
