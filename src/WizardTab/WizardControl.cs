@@ -115,11 +115,12 @@ namespace WizardTab
                 if (i == index)
                 {
                     pages[i].Bounds = ClientRectangle;
-                    pages[i].Visible = true;
+                    pages[i].Show();
                 }
                 else
                 {
-                    pages[i].Visible = false;
+                    // TabPage.Visible has no effect on Mono; Show and Hide set Control.Visible.
+                    pages[i].Hide();
                 }
             }
             if (backButton != null)
