@@ -136,17 +136,17 @@ namespace PrileTro
             this.lvFiles.TabIndex = 0;
             this.lvFiles.View = System.Windows.Forms.View.Details;
             this.colSource.Text = "Source file";
-            this.colSource.Width = 180;
+            this.colSource.Width = 160;
             this.colPath.Text = "Path in vault";
-            this.colPath.Width = 180;
+            this.colPath.Width = 150;
             this.colStatus.Text = "Status";
-            this.colStatus.Width = 50;
+            this.colStatus.Width = 45;
             this.colMessage.Text = "Message";
-            this.colMessage.Width = 130;
+            this.colMessage.Width = 160;
             this.colWarning.Text = "Warnings";
-            this.colWarning.Width = 110;
+            this.colWarning.Width = 130;
             this.colDetails.Text = "Details";
-            this.colDetails.Width = 80;
+            this.colDetails.Width = 90;
             // 
             // btnRetry
             // 
