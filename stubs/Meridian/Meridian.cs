@@ -1,15 +1,29 @@
 // Stand-in for the vault client library (BlueCieloECM.InnoCielo.Meridian): the vault can't be had
 // here, so this plain replacement does the vault's work on folders of this machine.
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using BlueCieloECM.InnoCielo.Interop.AMEdm;
 
 namespace BlueCieloECM.InnoCielo.Meridian
 {
     public class DisposableObject : IDisposable
     {
-        public object UnderlyingObject { get { throw new NotImplementedException(); } }
+        private object mvarUnderlyingObject;
+
+        /// <summary>A transparent proxy whose ComInterceptor holds the vault's own object.</summary>
+        public object UnderlyingObject { get { return mvarUnderlyingObject; } }
+
+        protected void SetUnderlyingObject(object target, Type type)
+        {
+            mvarUnderlyingObject = new ComInterceptor(target, type).GetTransparentProxy();
+        }
 
         public virtual void Dispose()
         {
@@ -27,7 +41,16 @@ namespace BlueCieloECM.InnoCielo.Meridian
 
         public override IMessage Invoke(IMessage msg)
         {
-            throw new NotImplementedException();
+            IMethodCallMessage call = (IMethodCallMessage)msg;
+            try
+            {
+                object result = call.MethodBase.Invoke(TargetObject, call.Args);
+                return new ReturnMessage(result, call.Args, call.ArgCount, call.LogicalCallContext, call);
+            }
+            catch (TargetInvocationException ex)
+            {
+                return new ReturnMessage(ex.InnerException, call);
+            }
         }
     }
 
@@ -35,7 +58,13 @@ namespace BlueCieloECM.InnoCielo.Meridian
     {
         public static T QueryInterface<T>(object comObject) where T : class
         {
-            throw new NotImplementedException();
+            if (comObject != null && RemotingServices.IsTransparentProxy(comObject))
+            {
+                ComInterceptor interceptor = RemotingServices.GetRealProxy(comObject) as ComInterceptor;
+                if (interceptor != null)
+                    return interceptor.TargetObject as T;
+            }
+            return comObject as T;
         }
     }
 
@@ -53,9 +82,224 @@ namespace BlueCieloECM.InnoCielo.Meridian
             public string szTypeName;
         }
 
+        /// <summary>
+        /// There is no Windows shell here, so every type is one the shell has no name for: the
+        /// type name is empty, as the shell leaves it for an unregistered extension.
+        /// </summary>
         public static IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbFileInfo, uint uFlags)
         {
-            throw new NotImplementedException();
+            psfi.szDisplayName = pszPath;
+            psfi.szTypeName = string.Empty;
+            psfi.dwAttributes = dwFileAttributes;
+            return new IntPtr(1);
+        }
+    }
+
+    /// <summary>
+    /// Where the vaults live: one folder per vault in VAULT_ROOT, the local workspace in
+    /// VAULT_WORKSPACE. The settings are read at each use.
+    /// </summary>
+    internal static class VaultStore
+    {
+        /// <summary>The error code of a rename to a name that is in use.</summary>
+        public const int NameInUse = -2147213281;
+
+        public static string Root
+        {
+            get
+            {
+                string root = Environment.GetEnvironmentVariable("VAULT_ROOT");
+                if (string.IsNullOrEmpty(root))
+                    root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "vaults");
+                root = FullPath(root);
+                Directory.CreateDirectory(root);
+                return root;
+            }
+        }
+
+        public static string Workspace
+        {
+            get
+            {
+                string workspace = Environment.GetEnvironmentVariable("VAULT_WORKSPACE");
+                if (string.IsNullOrEmpty(workspace))
+                    return Root + ".workspace";
+                return FullPath(workspace);
+            }
+        }
+
+        /// <summary>A full local path; backslashes count as separators.</summary>
+        public static string FullPath(string path)
+        {
+            return Path.GetFullPath(path.Replace('\\', Path.DirectorySeparatorChar)).TrimEnd(Path.DirectorySeparatorChar);
+        }
+
+        public static string VaultFolder(string vault)
+        {
+            return Path.Combine(Root, vault);
+        }
+
+        /// <summary>The vault file or folder of a vault path such as \Projects\Sub\a.dwg.</summary>
+        public static string FilePath(string vault, string vaultPath)
+        {
+            return Combine(VaultFolder(vault), vaultPath);
+        }
+
+        public static string WorkspacePath(string vault, string vaultPath)
+        {
+            return Combine(Path.Combine(Workspace, vault), vaultPath);
+        }
+
+        private static string Combine(string folder, string vaultPath)
+        {
+            foreach (string part in vaultPath.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries))
+                folder = Path.Combine(folder, part);
+            return folder;
+        }
+
+        /// <summary>The child of a local folder with the name, compared case-insensitively, or null.</summary>
+        public static string FindChild(string folder, string name)
+        {
+            if (!Directory.Exists(folder))
+                return null;
+            return Directory.EnumerateFileSystemEntries(folder).FirstOrDefault(entry => string.Compare(Path.GetFileName(entry), name, true) == 0);
+        }
+
+        /// <summary>
+        /// Splits a local path (a vault file or its workspace copy) into its vault and the vault
+        /// path of the entry that exists there, names matched case-insensitively. False when the
+        /// path is in no vault or names nothing that exists.
+        /// </summary>
+        public static bool ParseLocalPath(string localPath, ref string vault, ref string vaultPath)
+        {
+            string full = FullPath(localPath);
+            foreach (string baseFolder in new string[] { Workspace, Root })
+            {
+                string prefix = baseFolder + Path.DirectorySeparatorChar;
+                if (!full.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
+                    continue;
+                string[] parts = full.Substring(prefix.Length).Split(Path.DirectorySeparatorChar);
+                string current = FindChild(Root, parts[0]);
+                if (current == null || !Directory.Exists(current))
+                    return false;
+                vault = Path.GetFileName(current);
+                vaultPath = string.Empty;
+                for (int i = 1; i < parts.Length; i++)
+                {
+                    current = FindChild(current, parts[i]);
+                    if (current == null)
+                        return false;
+                    vaultPath += "\\" + Path.GetFileName(current);
+                }
+                return true;
+            }
+            return false;
+        }
+
+        public static string ParentPath(string vaultPath)
+        {
+            int sepPos = vaultPath.LastIndexOf('\\');
+            return sepPos <= 0 ? "\\" : vaultPath.Substring(0, sepPos);
+        }
+
+        public static string ChildPath(string folderPath, string name)
+        {
+            return folderPath.TrimEnd('\\') + "\\" + name;
+        }
+
+        public static string Name(string vaultPath)
+        {
+            return vaultPath.Substring(vaultPath.LastIndexOf('\\') + 1);
+        }
+
+        /// <summary>True for the path itself or a path below it.</summary>
+        public static bool IsAtOrBelow(string vaultPath, string folderPath)
+        {
+            return string.Compare(vaultPath, folderPath, true) == 0 || vaultPath.StartsWith(folderPath.TrimEnd('\\') + "\\", StringComparison.OrdinalIgnoreCase);
+        }
+
+        public static COMException Error(string message, int errorCode = unchecked((int)0x80004005))
+        {
+            return new COMException(message, errorCode);
+        }
+    }
+
+    /// <summary>
+    /// The vault's own object for one document. One per vault document, kept for the life of the
+    /// process, so the state set on it (lock, release, references, properties) is found again.
+    /// </summary>
+    internal class VaultDocument : AMDocument
+    {
+        private static readonly List<VaultDocument> documents = new List<VaultDocument>();
+        private readonly string mvarVaultFolder;
+
+        private VaultDocument(string vaultFolder, string vaultPath)
+        {
+            mvarVaultFolder = vaultFolder;
+            ID = vaultPath;
+        }
+
+        public string ID { get; private set; }
+        public string VaultName { get { return Path.GetFileName(mvarVaultFolder); } }
+        public IList<string> References { get; } = new List<string>();
+        public IDictionary<string, string> Properties { get; } = new Dictionary<string, string>();
+        public bool Locked { get; set; }
+        public bool Released { get; set; }
+        public string FileType { get; set; } = string.Empty;
+
+        public string WorkspacePath { get { return VaultStore.WorkspacePath(VaultName, ID); } }
+
+        public static VaultDocument Get(string vault, string vaultPath)
+        {
+            string vaultFolder = VaultStore.VaultFolder(vault);
+            VaultDocument document = documents.Find(doc => doc.IsAtOrBelow(vaultFolder, vaultPath) && doc.ID.Length == vaultPath.Length);
+            if (document == null)
+            {
+                document = new VaultDocument(vaultFolder, vaultPath);
+                documents.Add(document);
+            }
+            return document;
+        }
+
+        /// <summary>Follows a rename of the document or of a folder above it.</summary>
+        public static void Moved(string vault, string oldPath, string newPath)
+        {
+            string vaultFolder = VaultStore.VaultFolder(vault);
+            foreach (VaultDocument doc in documents.Where(doc => doc.IsAtOrBelow(vaultFolder, oldPath)))
+                doc.ID = newPath + doc.ID.Substring(oldPath.Length);
+        }
+
+        public static void Removed(string vault, string vaultPath)
+        {
+            string vaultFolder = VaultStore.VaultFolder(vault);
+            documents.RemoveAll(doc => doc.IsAtOrBelow(vaultFolder, vaultPath));
+        }
+
+        private bool IsAtOrBelow(string vaultFolder, string vaultPath)
+        {
+            return string.Compare(mvarVaultFolder, vaultFolder, true) == 0 && VaultStore.IsAtOrBelow(ID, vaultPath);
+        }
+    }
+
+    /// <summary>What the vault does with an imported document: VAULT_ON_IMPORT.</summary>
+    internal class WorkIsolation : IAMWorkIsolationMode2
+    {
+        public ON_IMPORT_DOCUMENT OnImportDocument
+        {
+            get
+            {
+                switch ((Environment.GetEnvironmentVariable("VAULT_ON_IMPORT") ?? string.Empty).ToLowerInvariant())
+                {
+                    case "archive":
+                        return ON_IMPORT_DOCUMENT.amedmArchive;
+                    case "work":
+                        return ON_IMPORT_DOCUMENT.amedmWork;
+                    case "release":
+                        return ON_IMPORT_DOCUMENT.AS_IMPORTDOC_RELEASE;
+                    default:
+                        return ON_IMPORT_DOCUMENT.amedmNon;
+                }
+            }
         }
     }
 }

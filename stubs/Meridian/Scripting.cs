@@ -1,6 +1,5 @@
 // Stand-in for the vault client library (BlueCieloECM.InnoCielo.Meridian.Scripting): the vault
 // can't be had here, so this plain replacement does the vault's work on folders of this machine.
-using System;
 using BlueCieloECM.InnoCielo.Meridian.Client;
 using BlueCieloECM.InnoCielo.Meridian.Server;
 
@@ -8,7 +7,16 @@ namespace BlueCieloECM.InnoCielo.Meridian.Scripting
 {
     public class BCSMetadata : DisposableObject
     {
-        public BCSMetadata(BCServiceProvider provider, BCRepository repository) { throw new NotImplementedException(); }
-        public void ClearContext() { throw new NotImplementedException(); }
+        public BCSMetadata(BCServiceProvider provider, BCRepository repository)
+        {
+        }
+
+        /// <summary>
+        /// The stand-in's naming rule (BCObjectExtender) reads the import host afresh at each
+        /// call and keeps no values between calls, so there is no context to clear.
+        /// </summary>
+        public void ClearContext()
+        {
+        }
     }
 }
