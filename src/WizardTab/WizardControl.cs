@@ -110,17 +110,12 @@ namespace WizardTab
             if (index < 0 || index >= pages.Length)
                 return;
             selectedIndex = index;
+            // Control.Visible is set through a cast: TabPage hides it with a property that may ignore
+            // the value.
             for (int i = 0; i < pages.Length; i++)
             {
-                if (i == index)
-                {
-                    pages[i].Bounds = ClientRectangle;
-                    pages[i].Visible = true;
-                }
-                else
-                {
-                    pages[i].Visible = false;
-                }
+                pages[i].Bounds = ClientRectangle;
+                ((Control)pages[i]).Visible = i == index;
             }
             if (backButton != null)
                 backButton.Enabled = index > 0;

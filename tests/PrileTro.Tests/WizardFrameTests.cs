@@ -67,6 +67,7 @@ namespace PrileTro.Tests
 
                 control.BackButton.PerformClick();
                 Assert.Equal(new[] { "one", "two", "three" }, control.Pages.Select(page => page.Title));
+                Assert.Equal("two", control.Pages.Single(page => ((Control)page).Visible).Title);
                 wizard.CancelNext = true;
                 control.NextButton.PerformClick();
                 Assert.Equal(1, control.SelectedIndex);
