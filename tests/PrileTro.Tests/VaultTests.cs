@@ -214,6 +214,27 @@ namespace PrileTro.Tests
             Assert.Equal(state, importer.DocInitState);
         }
 
+        [Fact]
+        public void FinishedImportBringsTheFilesInAndPointsTheReferencesAtTheCopies()
+        {
+            string part = Path.Combine(dir, "src", "sub", "part.dwg");
+            Directory.CreateDirectory(Path.GetDirectoryName(part));
+            File.WriteAllText(part, "part");
+            File.WriteAllLines(Path.Combine(dir, "src", "top.dwg"), new[] { "xref " + part, "body" });
+            // As the wizard joins them: a vault from page 3, the top document from page 2.
+            importer.AsmType = AssemblyTypes.AutoCAD;
+            importer.VaultLink = new BCVaultLink(Environment.MachineName, "A", "A");
+            importer.RootDir = "Proj";
+            importer.AddNewListEntry(Path.Combine(dir, "src", "top.dwg"), 10, -1);
+            using (ImportRunner runner = new ImportRunner(new LogList(importer), importer))
+                Assert.Equal(DialogResult.OK, runner.ShowDialog());
+
+            Assert.All(importer.WorkFileList, item => Assert.Equal(FileListItem.DocStatus.StatOK, item.Status));
+            Assert.Equal("part", File.ReadAllText(InVault("vaults", "sub/part.dwg")));
+            Assert.Equal(new[] { "xref " + importer.WorkFileList[1].DestFileName, "body" },
+                File.ReadAllLines(InVault("vaults", "top.dwg")));
+        }
+
         [Theory]
         [InlineData(true)]
         [InlineData(false)]

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using WizardTab;
 using Xunit;
@@ -80,6 +81,37 @@ namespace PrileTro.Tests
                 control.FinishButton.PerformClick();
                 Assert.Equal(new[] { "finished" }, wizard.Calls);
                 Assert.Equal(DialogResult.OK, wizard.DialogResult);
+            }
+        }
+
+        private static T Field<T>(Form form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        [Fact]
+        public void WizardStartsOnPageOneAndKeepsTheChoicesOnBack()
+        {
+            using (AssemblyImportWizard wizard = new AssemblyImportWizard())
+            {
+                wizard.Show();
+                WizardControl control = Field<WizardControl>(wizard, "WizardControl1");
+                Assert.Equal(0, control.SelectedIndex);
+                Assert.False(control.NextButton.Enabled);
+
+                // Inventor: Next asks for the Apprentice server; page 2 then shows the project file box.
+                Field<RadioButton>(wizard, "rbtnInventor").Checked = true;
+                control.NextButton.PerformClick();
+                Assert.Equal(1, control.SelectedIndex);
+                Assert.True(Field<TextBox>(wizard, "tBoxProject").Visible);
+                Field<TextBox>(wizard, "tBoxAsm").Text = typeof(WizardFrameTests).Assembly.Location;
+                Assert.True(control.NextButton.Enabled);
+
+                control.BackButton.PerformClick();
+                Assert.True(Field<RadioButton>(wizard, "rbtnInventor").Checked);
+                Assert.True(control.NextButton.Enabled);
+                control.CancelButton.PerformClick();
+                Assert.Equal(DialogResult.Cancel, wizard.DialogResult);
             }
         }
     }
