@@ -672,6 +672,7 @@ namespace PrileTro
                         if (tmpItem.Status == FileListItem.DocStatus.StatOK && tmpItem.Level == CurLevel)
                         {
                             fileItem = tmpItem;
+                            CurPos++;
                             break;
                         }
                         CurPos++;
