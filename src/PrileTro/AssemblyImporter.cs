@@ -690,7 +690,7 @@ namespace PrileTro
                 string sSource = string.Empty;
                 try
                 {
-                    sSource = Path.GetFullPath(sourceFile);
+                    sSource = Path.GetFullPath(sourceFile.Replace('\\', Path.DirectorySeparatorChar));
                     if (WorkFileList == null)
                     {
                         WorkFileList = new List<FileListItem>();

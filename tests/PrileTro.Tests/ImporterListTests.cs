@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using PrileTro.Helpers;
 using Xunit;
 
 namespace PrileTro.Tests
@@ -24,6 +25,27 @@ namespace PrileTro.Tests
                 given.Add(item.SourceFileName);
 
             Assert.Equal(new[] { "/v/a.dwg", "/v/c.dwg", "/v/d.dwg" }, given);
+        }
+
+        [Fact]
+        public void AFileIsListedOnceWhetherGivenOnPageTwoOrByTheReferenceWalk()
+        {
+            // The program runs from / (start.sh); page 2's path goes through CheckPath.
+            string saved = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = "/";
+            try
+            {
+                AssemblyImporter importer = new AssemblyImporter();
+                int fromPage = importer.AddNewListEntry(Shared.CheckPath("/tmp/x/top.dwg", false), 10, -1);
+                int fromWalk = importer.AddNewListEntry("/tmp/x/top.dwg", 12, 1);
+
+                Assert.Equal(fromPage, fromWalk);
+                Assert.Single(importer.WorkFileList);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = saved;
+            }
         }
     }
 }
