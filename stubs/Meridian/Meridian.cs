@@ -2,6 +2,7 @@
 // here, so this plain replacement does the vault's work on folders of this machine.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -227,31 +228,44 @@ namespace BlueCieloECM.InnoCielo.Meridian
     /// <summary>
     /// The vault's own object for one document. One per vault document, kept for the life of the
     /// process, so the state set on it (lock, release, references, properties) is found again.
+    /// The vault keeps that state in its state file, &lt;vault folder&gt;.documents: read when the
+    /// vault's documents are first asked for, written at each change. One block per document: its
+    /// vault path, then the lines locked, released, type &lt;name&gt;, ref &lt;vault path&gt; and
+    /// prop &lt;field&gt;=&lt;value&gt;, then a blank line.
     /// </summary>
     internal class VaultDocument : AMDocument
     {
         private static readonly List<VaultDocument> documents = new List<VaultDocument>();
+        private static readonly HashSet<string> loadedVaults = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        private static bool loading;
         private readonly string mvarVaultFolder;
+        private bool mvarLocked;
+        private bool mvarReleased;
+        private string mvarFileType = string.Empty;
 
         private VaultDocument(string vaultFolder, string vaultPath)
         {
             mvarVaultFolder = vaultFolder;
             ID = vaultPath;
+            ObservableCollection<string> references = new ObservableCollection<string>();
+            references.CollectionChanged += (sender, e) => Save(mvarVaultFolder);
+            References = references;
+            Properties = new PropertyTable(this);
         }
 
         public string ID { get; private set; }
         public string VaultName { get { return Path.GetFileName(mvarVaultFolder); } }
-        public IList<string> References { get; } = new List<string>();
-        public IDictionary<string, string> Properties { get; } = new Dictionary<string, string>();
-        public bool Locked { get; set; }
-        public bool Released { get; set; }
-        public string FileType { get; set; } = string.Empty;
+        public IList<string> References { get; private set; }
+        public IDictionary<string, string> Properties { get; private set; }
+        public bool Locked { get { return mvarLocked; } set { mvarLocked = value; Save(mvarVaultFolder); } }
+        public bool Released { get { return mvarReleased; } set { mvarReleased = value; Save(mvarVaultFolder); } }
+        public string FileType { get { return mvarFileType; } set { mvarFileType = value; Save(mvarVaultFolder); } }
 
         public string WorkspacePath { get { return VaultStore.WorkspacePath(VaultName, ID); } }
 
         public static VaultDocument Get(string vault, string vaultPath)
         {
-            string vaultFolder = VaultStore.VaultFolder(vault);
+            string vaultFolder = Load(vault);
             VaultDocument document = documents.Find(doc => doc.IsAtOrBelow(vaultFolder, vaultPath) && doc.ID.Length == vaultPath.Length);
             if (document == null)
             {
@@ -264,20 +278,101 @@ namespace BlueCieloECM.InnoCielo.Meridian
         /// <summary>Follows a rename of the document or of a folder above it.</summary>
         public static void Moved(string vault, string oldPath, string newPath)
         {
-            string vaultFolder = VaultStore.VaultFolder(vault);
+            string vaultFolder = Load(vault);
             foreach (VaultDocument doc in documents.Where(doc => doc.IsAtOrBelow(vaultFolder, oldPath)))
                 doc.ID = newPath + doc.ID.Substring(oldPath.Length);
+            Save(vaultFolder);
         }
 
         public static void Removed(string vault, string vaultPath)
         {
-            string vaultFolder = VaultStore.VaultFolder(vault);
+            string vaultFolder = Load(vault);
             documents.RemoveAll(doc => doc.IsAtOrBelow(vaultFolder, vaultPath));
+            Save(vaultFolder);
         }
 
         private bool IsAtOrBelow(string vaultFolder, string vaultPath)
         {
             return string.Compare(mvarVaultFolder, vaultFolder, true) == 0 && VaultStore.IsAtOrBelow(ID, vaultPath);
+        }
+
+        private static string StateFile(string vaultFolder)
+        {
+            return vaultFolder + ".documents";
+        }
+
+        /// <summary>The vault's folder; the first time, the vault's documents are read from its state file.</summary>
+        private static string Load(string vault)
+        {
+            string vaultFolder = VaultStore.VaultFolder(vault);
+            if (!loadedVaults.Add(vaultFolder) || !File.Exists(StateFile(vaultFolder)))
+                return vaultFolder;
+            loading = true;
+            try
+            {
+                VaultDocument document = null;
+                foreach (string line in File.ReadAllLines(StateFile(vaultFolder)))
+                {
+                    int eq = line.IndexOf('=');
+                    if (line.StartsWith("\\"))
+                        documents.Add(document = new VaultDocument(vaultFolder, line));
+                    else if (document == null)
+                        continue;
+                    else if (line == "locked")
+                        document.Locked = true;
+                    else if (line == "released")
+                        document.Released = true;
+                    else if (line.StartsWith("type "))
+                        document.FileType = line.Substring(5);
+                    else if (line.StartsWith("ref "))
+                        document.References.Add(line.Substring(4));
+                    else if (line.StartsWith("prop ") && eq > 5)
+                        document.Properties[line.Substring(5, eq - 5)] = line.Substring(eq + 1);
+                }
+            }
+            finally
+            {
+                loading = false;
+            }
+            return vaultFolder;
+        }
+
+        private static void Save(string vaultFolder)
+        {
+            if (loading)
+                return;
+            List<string> lines = new List<string>();
+            foreach (VaultDocument doc in documents.Where(doc => string.Compare(doc.mvarVaultFolder, vaultFolder, true) == 0))
+            {
+                lines.Add(doc.ID);
+                if (doc.Locked)
+                    lines.Add("locked");
+                if (doc.Released)
+                    lines.Add("released");
+                if (!string.IsNullOrEmpty(doc.FileType))
+                    lines.Add("type " + doc.FileType);
+                lines.AddRange(doc.References.Select(id => "ref " + id));
+                lines.AddRange(doc.Properties.Select(prop => "prop " + prop.Key + "=" + prop.Value));
+                lines.Add(string.Empty);
+            }
+            File.WriteAllLines(StateFile(vaultFolder), lines);
+        }
+
+        /// <summary>The document's properties; one set through AMDocument is written to the state file.</summary>
+        private class PropertyTable : Dictionary<string, string>, IDictionary<string, string>
+        {
+            private readonly VaultDocument mvarOwner;
+
+            public PropertyTable(VaultDocument owner)
+            {
+                mvarOwner = owner;
+            }
+
+            string IDictionary<string, string>.this[string key]
+            {
+                get { return this[key]; }
+                set { this[key] = value; Save(mvarOwner.mvarVaultFolder); }
+            }
         }
     }
 

@@ -220,9 +220,10 @@ namespace PrileTro.Tests
             string part = Path.Combine(dir, "src", "sub", "part.dwg");
             Directory.CreateDirectory(Path.GetDirectoryName(part));
             File.WriteAllText(part, "part");
-            File.WriteAllLines(Path.Combine(dir, "src", "top.dwg"), new[] { "xref " + part, "body" });
-            // As the wizard joins them: a vault from page 3, the top document from page 2.
+            File.WriteAllLines(Path.Combine(dir, "src", "top.dwg"), new[] { "xref " + part, "title Number=A-100" });
+            // As the wizard joins them: a vault from page 3, the top document from page 2, page 4's title blocks.
             importer.AsmType = AssemblyTypes.AutoCAD;
+            importer.ImportTitleBlocks = true;
             importer.VaultLink = new BCVaultLink(Environment.MachineName, "A", "A");
             importer.RootDir = "Proj";
             importer.AddNewListEntry(Path.Combine(dir, "src", "top.dwg"), 10, -1);
@@ -231,8 +232,9 @@ namespace PrileTro.Tests
 
             Assert.All(importer.WorkFileList, item => Assert.Equal(FileListItem.DocStatus.StatOK, item.Status));
             Assert.Equal("part", File.ReadAllText(InVault("vaults", "sub/part.dwg")));
-            Assert.Equal(new[] { "xref " + importer.WorkFileList[1].DestFileName, "body" },
+            Assert.Equal(new[] { "xref " + importer.WorkFileList[1].DestFileName, "title Number=A-100" },
                 File.ReadAllLines(InVault("vaults", "top.dwg")));
+            Assert.Contains("prop Number=A-100", File.ReadAllLines(Path.Combine(dir, "vaults", "A.documents")));
         }
 
         [Theory]
