@@ -342,7 +342,7 @@ namespace BlueCieloECM.InnoCielo.Meridian
             if (loading)
                 return;
             List<string> lines = new List<string>();
-            foreach (VaultDocument doc in documents.Where(doc => string.Compare(doc.mvarVaultFolder, vaultFolder, true) == 0))
+            foreach (VaultDocument doc in documents.Where(doc => doc.IsAtOrBelow(vaultFolder, "\\")))
             {
                 lines.Add(doc.ID);
                 if (doc.Locked)
