@@ -110,6 +110,15 @@ namespace PrileTro
             lvFiles.EndUpdate();
         }
 
+        /// <summary>Centred on the wizard, the shown list is kept inside the screen, as Windows does and Mono doesn't.</summary>
+        protected override void OnShown(EventArgs e)
+        {
+            System.Drawing.Rectangle screen = Screen.FromControl(this).WorkingArea;
+            Left = Math.Max(screen.Left, Math.Min(Left, screen.Right - Width));
+            Top = Math.Max(screen.Top, Math.Min(Top, screen.Bottom - Height));
+            base.OnShown(e);
+        }
+
         #region Designer generated code
 
         private void InitializeComponent()

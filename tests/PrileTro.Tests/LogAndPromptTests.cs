@@ -63,6 +63,20 @@ namespace PrileTro.Tests
         }
 
         [Fact]
+        public void ListCentredOnAWizardAtTheScreensEdgeStaysOnTheScreen()
+        {
+            using (Form wizard = new Form { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(0, 0) })
+            using (LogList log = new LogList(new AssemblyImporter()) { StartPosition = FormStartPosition.CenterParent })
+            {
+                wizard.Show();
+                log.Shown += (sender, e) => log.Close();
+                log.ShowDialog(wizard);
+
+                Assert.True(Screen.FromControl(wizard).WorkingArea.Contains(log.Bounds), log.Bounds.ToString());
+            }
+        }
+
+        [Fact]
         public void LogFileThatCannotBeWrittenDoesNotStopTheImport()
         {
             AssemblyImporter imp = new AssemblyImporter();
