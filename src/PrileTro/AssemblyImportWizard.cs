@@ -359,11 +359,11 @@ namespace PrileTro
 									{
 										authenticated = iAMLinkWorkSpace.AuthenticateVault(address as AMLinkDocAddress);
 									}
-									aMLinkWorkSpaceClass.EnableUI = 0;
 								}
 							}
 							finally
 							{
+								aMLinkWorkSpaceClass.EnableUI = 0;
 								if (address != null)
 								{
 									// The COM wrapper for the address is released in finally, so
@@ -828,6 +828,8 @@ namespace PrileTro
 			else if (imResult == DialogResult.No)
 			{
 				this.asmImporter.Dispose();
+				runner.Dispose();
+				logList.Dispose();
 				return;
 			}
 			runner.Dispose();
@@ -839,7 +841,9 @@ namespace PrileTro
 			logList.StartPosition = FormStartPosition.CenterParent;
 			// Retry cancels the finish and clears DialogResult so the form does not close. It then
 			// restarts from the first page with the same importer.
-			if (logList.ShowDialog(this) == DialogResult.Retry)
+			DialogResult listResult = logList.ShowDialog(this);
+			logList.Dispose();
+			if (listResult == DialogResult.Retry)
 			{
 				e.Cancel = true;
 				base.DialogResult = DialogResult.None;

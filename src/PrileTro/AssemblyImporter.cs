@@ -458,7 +458,8 @@ namespace PrileTro
             System.Diagnostics.Process invProcess = null;
             if (iProcessId != 0)
             {
-                invProcess = System.Diagnostics.Process.GetProcessById(iProcessId);
+                try { invProcess = System.Diagnostics.Process.GetProcessById(iProcessId); }
+                catch {}
             }
 
             //Try to close Inventor via the API.
@@ -475,29 +476,35 @@ namespace PrileTro
                 if (!invProcess.WaitForExit(1000))
                 {
                     // Inventor failed to close using the API, so kill it.
-                    invProcess.Kill();
+                    try { invProcess.Kill(); }
+                    catch {}
                 }
+                invProcess.Dispose();
             }
         }
 
         public bool IsTemporaryDoc(string sDocName)
         {
             bool ret = false;
-            if (sDocName.Contains(".BAK") || sDocName.Contains(".TMP") ||
-                sDocName.Contains(".AC$") || sDocName.Contains(".DCE") ||
-                sDocName.Contains(".$$$") || sDocName.Contains(".LOK") ||
-                sDocName.Contains(".wbk") || sDocName.Contains(".xlk") ||
-                sDocName.Contains(".DWK") || sDocName.Contains(".SV$") ||
-                sDocName.Contains(".ERR") || sDocName.Contains(".dmp") ||
-                sDocName.Contains(".stf") || sDocName.Contains(".ttf") ||
-                sDocName.Contains(".inf") || sDocName.Contains(".ini") ||
-                sDocName.Contains(".hlp") || sDocName.Contains(".exe") ||
-                sDocName.Contains(".dll") || sDocName.Contains("._q_") ||
-                sDocName.Contains(".opc") || sDocName.Contains(".lck") ||
-                sDocName.Contains(".newVer.") || sDocName.Contains(".write") ||
-                sDocName.Contains(".DWL") || sDocName.Contains(".??_") ||
-                sDocName.Contains(".rcv") || sDocName.Contains(".ds$") ||
-                sDocName.Contains(".dbl"))
+            // A pattern is looked for in the file name alone, in any case, ending the name or
+            // followed by another dot: "a.bak" and "a.newVer.dwg" match, "plan.initial.dwg" does not.
+            string sName = Path.GetFileName(sDocName).ToUpperInvariant() + ".";
+            bool Has(string pattern) => sName.Contains(pattern.ToUpperInvariant().TrimEnd('.') + ".");
+            if (Has(".BAK") || Has(".TMP") ||
+                Has(".AC$") || Has(".DCE") ||
+                Has(".$$$") || Has(".LOK") ||
+                Has(".wbk") || Has(".xlk") ||
+                Has(".DWK") || Has(".SV$") ||
+                Has(".ERR") || Has(".dmp") ||
+                Has(".stf") || Has(".ttf") ||
+                Has(".inf") || Has(".ini") ||
+                Has(".hlp") || Has(".exe") ||
+                Has(".dll") || Has("._q_") ||
+                Has(".opc") || Has(".lck") ||
+                Has(".newVer.") || Has(".write") ||
+                Has(".DWL") || Has(".??_") ||
+                Has(".rcv") || Has(".ds$") ||
+                Has(".dbl"))
             {
                 ret = true;
             }
@@ -527,7 +534,10 @@ namespace PrileTro
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Helpers.Shared.ShowUserMsgAndStop(ex.Message.TrimEnd('.'));
+            }
             return fileCount;
         }
         public bool GetBCDocument(bool fcanChangeRep, FileListItem fileItem, ref bc_e.InnoCielo.Meridian.Server.BCDocument bcDoc)
@@ -546,7 +556,12 @@ namespace PrileTro
                         bcTstDoc = NameSpace.DocumentFromPath(fileItem.DestFileName, ref bcRep);
                         if (bcTstDoc!=null)
                         {
+                            // Only the repository is closed; the namespace the document came from
+                            // stays open for it and for later lookups.
+                            bc_e.InnoCielo.Meridian.Client.BCNameSpace nameSpace = mvarNameSpace;
+                            mvarNameSpace = null;
                             CloseRepository();
+                            mvarNameSpace = nameSpace;
                             DocRep = bcRep;
                         }
                     }

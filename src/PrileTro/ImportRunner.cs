@@ -571,16 +571,16 @@ namespace PrileTro
                 if (!string.IsNullOrEmpty(vaultPath))
                 {
                     // The directory part of the vault path is used. For example, "Proj\Sub\a.ipt"
-                    // gives "Proj\Sub".
-                    int sepPos = vaultPath.LastIndexOf("\\") <= 0 ? vaultPath.Length : vaultPath.LastIndexOf("\\");
+                    // gives "Proj\Sub", and "a.ipt" gives "", the root folder.
+                    int sepPos = vaultPath.LastIndexOf("\\") <= 0 ? 0 : vaultPath.LastIndexOf("\\");
                     string destDir = vaultPath.Substring(0, sepPos);
                     BCFolder destFolder = OpenCreateDestFolder(rootFolder, destDir, srcPath, folders, true);
                     if (destFolder != null)
                     {
                         bool keepExisting = false;
                         // The path is rebuilt from the folder the vault actually has, which may
-                        // differ from the requested name.
-                        vaultPath = destFolder.Path + "\\" + fileName;
+                        // differ from the requested name; the root folder "\" gives "\a.dwg".
+                        vaultPath = destFolder.Path.TrimEnd('\\') + "\\" + fileName;
                         item.PathInVault = vaultPath;
                         BCDocument doc = null;
                         if (destFolder.HasChildWithDisplayName(fileName))
@@ -761,7 +761,8 @@ namespace PrileTro
                                     failed = true;
                                 }
 
-                                doc.FileType = Shared.GetDocTypeName(fileExt);
+                                if (!failed)
+                                    doc.FileType = Shared.GetDocTypeName(fileExt);
 
                                 if (!failed && asmImporter.RaiseNewObjectEvents)
                                 {

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using PrileTro.Helpers;
 using Xunit;
 
@@ -46,6 +49,70 @@ namespace PrileTro.Tests
             {
                 Environment.CurrentDirectory = saved;
             }
+        }
+        [Fact]
+        public void BuildImportListLeavesOutTemporaryFilesByTheirOwnName()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "priletro-list-" + Guid.NewGuid().ToString("N"));
+            string[] kept = { "a.dwg", "plan.initial.dwg", Path.Combine("old.ini", "b.dwg") };
+            foreach (string name in kept.Concat(new[] { "a.bak", "c.newVer.dwg" }))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(dir, name)));
+                File.WriteAllText(Path.Combine(dir, name), name);
+            }
+            AssemblyImporter importer = new AssemblyImporter { StartFolder = dir };
+            importer.InitLists();
+            try
+            {
+                Assert.Equal(kept.Length, importer.BuildImportList());
+                List<string> listed = new List<string>();
+                for (string doc = null; importer.GetNextImportDoc(ref doc); )
+                    listed.Add(doc);
+                Assert.Equal(kept.Select(name => Path.Combine(dir, name)).OrderBy(name => name), listed.OrderBy(name => name));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void BuildImportListStopsWithTheErrorWhenASubfolderCannotBeRead()
+        {
+            // Short folders renamed from the deepest up give a path longer than the system allows.
+            string dir = Path.Combine(Path.GetTempPath(), "priletro-deep-" + Guid.NewGuid().ToString("N"));
+            string longName = new string('d', 250);
+            Directory.CreateDirectory(Path.Combine(Enumerable.Repeat(dir, 1).Concat(Enumerable.Repeat("d", 18)).ToArray()));
+            File.WriteAllText(Path.Combine(dir, "a.dwg"), "a");
+            for (int depth = 18; depth > 0; depth--)
+                Directory.Move(Path.Combine(dir, string.Join("/", Enumerable.Repeat("d", depth))), Path.Combine(dir, string.Join("/", Enumerable.Repeat("d", depth - 1).Concat(new[] { longName }))));
+            AssemblyImporter importer = new AssemblyImporter { StartFolder = dir };
+            importer.InitLists();
+            string shown = null;
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == Resources.Resources.DUErrorMsg_Caption);
+                    if (box == null)
+                        return;
+                    timer.Stop();
+                    shown = Shared.errorTxt;
+                    box.Close();
+                };
+                timer.Start();
+                try
+                {
+                    Assert.Throws<AssemblyImportStopException>(() => importer.BuildImportList());
+                }
+                finally
+                {
+                    for (int depth = 1; depth <= 18; depth++)
+                        Directory.Move(Path.Combine(dir, string.Join("/", Enumerable.Repeat("d", depth - 1).Concat(new[] { longName }))), Path.Combine(dir, string.Join("/", Enumerable.Repeat("d", depth))));
+                    Directory.Delete(dir, true);
+                }
+            }
+            Assert.Contains("too long", shown);
         }
     }
 }

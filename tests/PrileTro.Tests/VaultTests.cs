@@ -127,6 +127,24 @@ namespace PrileTro.Tests
             Assert.True(item.CacheLocked);
         }
 
+        [Fact]
+        public void CopyAndBuildFileListPutsADocumentFromTheTopFolderInTheRootFolder()
+        {
+            OpenVault();
+            importer.RootDir = string.Empty;
+            string name = Path.GetFileName(dir) + ".dwg";
+            try
+            {
+                FileListItem item = Import("/" + name, "drawing");
+                Assert.Equal("\\" + name, item.PathInVault);
+                Assert.Equal("drawing", File.ReadAllText(Path.Combine(dir, "vaults", "A", name)));
+            }
+            finally
+            {
+                File.Delete("/" + name);
+            }
+        }
+
         [Theory]
         [InlineData(false, "old", "LogMsg_Skipped")]
         [InlineData(true, "new", "LogMsg_Overwritten")]
@@ -199,6 +217,8 @@ namespace PrileTro.Tests
             BCDocument doc = null;
             Assert.Equal(canChangeRep, importer.GetBCDocument(canChangeRep, item, ref doc));
             Assert.Equal(canChangeRep ? "A" : "B", importer.DocRep.DisplayName);
+            // A later lookup in the vault now open finds the document there.
+            Assert.Equal(canChangeRep, importer.GetBCDocument(false, item, ref doc));
         }
 
         [Theory]

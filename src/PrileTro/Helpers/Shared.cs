@@ -672,8 +672,8 @@ namespace PrileTro.Helpers
 
         /// <summary>
         /// For "C:\a\b" and for a rooted "/a/b" the result is destRoot + "\a\b", or "a\b" with no
-        /// root. For UNC paths the server and share, or everything up to the segment after "\Vault,",
-        /// are dropped. Other forms give an empty path. Input shorter than two characters throws.
+        /// root. For UNC paths the server and share, or everything up to the segment after "\Vault,"
+        /// when a separator follows that segment, are dropped. Other forms give an empty path. Input shorter than two characters throws.
         /// </summary>
         public static void BuildDestPath(string sourcePath, string destRoot, ref string destPath)
         {
@@ -688,7 +688,7 @@ namespace PrileTro.Helpers
             {
                 string sSharedPath = string.Empty;
 
-                if (sourcePath.Contains(@"\Vault,"))
+                if (sourcePath.Contains(@"\Vault,") && sourcePath.IndexOf(@"\", sourcePath.IndexOf(@"\Vault,", 2) + 7) >= 0)
                 {
                     int iPos = sourcePath.IndexOf(@"\Vault,", 2);
                     sSharedPath = sourcePath.Substring(iPos + 7);
@@ -772,7 +772,7 @@ namespace PrileTro.Helpers
 
                 if (iDirection < 0)
                 {
-                    if (iPos > 0)
+                    if (iPos >= 0)
                         sLeftSide = sPath.Substring(0, iPos + 1);
 
                     if (iOldPos < (iPathLen - 1))
@@ -783,7 +783,7 @@ namespace PrileTro.Helpers
                     if (iOldPos > 0)
                         sLeftSide = sPath.Substring(0, iOldPos);
 
-                    if (iPos < (iPathLen - 1))
+                    if (iPos <= (iPathLen - 1))
                         sRightSide = sPath.Substring(iPos);
                 }
 
@@ -1017,6 +1017,7 @@ namespace PrileTro.Helpers
                         objExtdr.RunNewWizard(sNewDisplayName);
                     }
                 }
+                window.ReleaseHandle();
             }
         }
         // ---------------------------------------------------------------------------
