@@ -673,7 +673,8 @@ namespace PrileTro.Helpers
         /// <summary>
         /// For "C:\a\b" and for a rooted "/a/b" the result is destRoot + "\a\b", or "a\b" with no
         /// root. For UNC paths the server and share, or everything up to the segment after "\Vault,"
-        /// when a separator follows that segment, are dropped. Other forms give an empty path. Input shorter than two characters throws.
+        /// when a separator follows that segment, are dropped. Other forms give an empty path. Input
+        /// shorter than two characters throws.
         /// </summary>
         public static void BuildDestPath(string sourcePath, string destRoot, ref string destPath)
         {
