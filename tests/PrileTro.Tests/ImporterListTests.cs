@@ -84,8 +84,10 @@ namespace PrileTro.Tests
             string longName = new string('d', 250);
             Directory.CreateDirectory(Path.Combine(Enumerable.Repeat(dir, 1).Concat(Enumerable.Repeat("d", 18)).ToArray()));
             File.WriteAllText(Path.Combine(dir, "a.dwg"), "a");
+            // The folder at a depth, below short folders, under the given name.
+            Func<int, string, string> at = (depth, name) => Path.Combine(dir, string.Join("/", Enumerable.Repeat("d", depth - 1).Concat(new[] { name })));
             for (int depth = 18; depth > 0; depth--)
-                Directory.Move(Path.Combine(dir, string.Join("/", Enumerable.Repeat("d", depth))), Path.Combine(dir, string.Join("/", Enumerable.Repeat("d", depth - 1).Concat(new[] { longName }))));
+                Directory.Move(at(depth, "d"), at(depth, longName));
             AssemblyImporter importer = new AssemblyImporter { StartFolder = dir };
             importer.InitLists();
             string shown = null;
@@ -108,7 +110,7 @@ namespace PrileTro.Tests
                 finally
                 {
                     for (int depth = 1; depth <= 18; depth++)
-                        Directory.Move(Path.Combine(dir, string.Join("/", Enumerable.Repeat("d", depth - 1).Concat(new[] { longName }))), Path.Combine(dir, string.Join("/", Enumerable.Repeat("d", depth))));
+                        Directory.Move(at(depth, longName), at(depth, "d"));
                     Directory.Delete(dir, true);
                 }
             }
