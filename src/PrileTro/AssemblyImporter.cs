@@ -257,8 +257,7 @@ namespace PrileTro
             if (m_objInventor == null) { return; }
             try
             {
-                Inventor.ApplicationAddIns objAddins = null;
-                objAddins = m_objInventor.ApplicationAddIns;
+                Inventor.ApplicationAddIns objAddins = m_objInventor.ApplicationAddIns;
                 if (objAddins != null)
                 {
                     int icount = objAddins.Count;
@@ -281,8 +280,7 @@ namespace PrileTro
         private void WaitForAddInsLoaded(int Interval, int Times)
         {
             if (m_objInventor == null) { return; }
-            Inventor.ApplicationAddIns objAddins = null;
-                objAddins = m_objInventor.ApplicationAddIns;
+            Inventor.ApplicationAddIns objAddins = m_objInventor.ApplicationAddIns;
             foreach (Inventor.ApplicationAddIn objAddin in objAddins)
             {
                 int iTries = Times;
@@ -436,16 +434,14 @@ namespace PrileTro
 
             // Get the handle of the Inventor user interface.
             int hWndMainframe = m_objInventor.MainFrameHWND;
-            int processBy11u2Db = 0;
             // Get the process id based on the window handle.
             if (hWndMainframe != 0)
             {
-                IntPtr userInterfaceManager = new IntPtr(hWndMainframe);
+                IntPtr mainFrameHandle = new IntPtr(hWndMainframe);
 
-                Helpers.Win32NativeMethods.GetWindowThreadProcessId(userInterfaceManager, out processBy11u2Db);
+                Helpers.Win32NativeMethods.GetWindowThreadProcessId(mainFrameHandle, out iProcessId);
             }
 
-            iProcessId = processBy11u2Db;
             return iProcessId;
         }
 
