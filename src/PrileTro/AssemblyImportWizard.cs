@@ -524,7 +524,7 @@ namespace PrileTro
 					// assembly.
 					this.asmImporter.ClearFileList();
 					string fileName = Shared.CheckPath(this.tBoxAsm.Text, false);
-					this.asmImporter.AddNewListEntry(fileName, 10, -1);
+					this.asmImporter.AddNewListEntry(fileName, Shared.startLevel, -1);
 				}
 				// A project path that does not exist is passed on as an empty search path, never
 				// as the typed text.

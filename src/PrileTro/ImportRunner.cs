@@ -102,7 +102,7 @@ namespace PrileTro
                     // Each folder document starts a new work list. Its root entry is added at
                     // level 10 with parent -1.
                     asmImporter.ClearFileList();
-                    asmImporter.AddNewListEntry(Shared.CheckPath(nextDoc, false), 10, -1);
+                    asmImporter.AddNewListEntry(Shared.CheckPath(nextDoc, false), Shared.startLevel, -1);
                 }
                 if (asmImporter.DocRep == null)
                 {
@@ -177,7 +177,7 @@ namespace PrileTro
                     if (hasNextDoc)
                     {
                         asmImporter.ClearFileList();
-                        asmImporter.AddNewListEntry(Shared.CheckPath(nextDoc, false), 10, -1);
+                        asmImporter.AddNewListEntry(Shared.CheckPath(nextDoc, false), Shared.startLevel, -1);
                     }
                 }
                 else
@@ -959,7 +959,7 @@ namespace PrileTro
                     // from the session being replaced. With 40 imports, for example, this happens
                     // after the 15th and the 30th. rootFolder must be read again from the new
                     // session.
-                    if (!asmImporter.UseAMFS && importedCnt >= 15)
+                    if (!asmImporter.UseAMFS && importedCnt >= Shared.docsInTransaction)
                     {
                         foreach (TypeListItem typeItem in docTypes)
                             typeItem.Dispose();
@@ -1482,11 +1482,11 @@ namespace PrileTro
                                         // Saves are retried only in AMFS mode, and only while the
                                         // result is an unknown error or a sharing violation, with
                                         // a one-second pause between tries. Because the loop stops
-                                        // on saveTries > 5, a file gets at most seven save
-                                        // attempts and about six seconds of waiting. Any other
-                                        // result, or local-workspace mode, ends the loop after the
-                                        // first save.
-                                        if (!asmImporter.UseAMFS || saveTries > 5 || saveResult != amdaResultCode.amdaUnknownError && saveResult != amdaResultCode.amdaSharingViolation)
+                                        // on saveTries > maxNumberOfSave (5), a file gets at most
+                                        // seven save attempts and about six seconds of waiting. Any
+                                        // other result, or local-workspace mode, ends the loop after
+                                        // the first save.
+                                        if (!asmImporter.UseAMFS || saveTries > maxNumberOfSave || saveResult != amdaResultCode.amdaUnknownError && saveResult != amdaResultCode.amdaSharingViolation)
                                             break;
                                         Thread.Sleep(1000);
                                         saveTries++;
@@ -1625,7 +1625,7 @@ namespace PrileTro
                                 // As in the copy step, the repository is reopened after every 15
                                 // finished documents.
                                 sinceReopenCnt++;
-                                if (sinceReopenCnt >= 15)
+                                if (sinceReopenCnt >= Shared.docsInTransaction)
                                 {
                                     asmImporter.ReOpenRepository();
                                     sinceReopenCnt = 0;
