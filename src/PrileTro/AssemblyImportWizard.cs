@@ -332,8 +332,8 @@ namespace PrileTro
 					if (selVaultLinkDlg.ShowDialog(this))
 					{
 						bool authenticated = false;
-						AMLinkWorkSpace aMLinkWorkSpaceClass = this.asmImporter.LinkWorkSpace;
-						if (aMLinkWorkSpaceClass != null)
+						AMLinkWorkSpace linkWorkSpace = this.asmImporter.LinkWorkSpace;
+						if (linkWorkSpace != null)
 						{
 							handle = IntPtr.Zero;
 							// The handle is read through Invoke so that it is taken on the thread
@@ -344,26 +344,26 @@ namespace PrileTro
 							}));
 							// EnableUI holds this form's handle only while the vault is being
 							// authenticated. It is set back to 0 afterwards.
-							aMLinkWorkSpaceClass.EnableUI = handle.ToInt32();
+							linkWorkSpace.EnableUI = handle.ToInt32();
 							IAMLinkDocAddress2 address = null;
 							try
 							{
-								address = (aMLinkWorkSpaceClass.CreateAMLinkObject(amlinkObjectType.amlinkObjectTypeDocAddress) as IAMLinkDocAddress2);
+								address = (linkWorkSpace.CreateAMLinkObject(amlinkObjectType.amlinkObjectTypeDocAddress) as IAMLinkDocAddress2);
 								if (address != null)
 								{
 									address.CompName = selVaultLinkDlg.SelectedVault.MachineName;
 									address.DataStore = selVaultLinkDlg.SelectedVault.DataStoreName;
 									address.Section = selVaultLinkDlg.SelectedVault.VaultName;
-									IAMLinkWorkSpace15 iAMLinkWorkSpace = (aMLinkWorkSpaceClass as IAMLinkWorkSpace15);
-									if (iAMLinkWorkSpace != null)
+									IAMLinkWorkSpace15 ws15 = (linkWorkSpace as IAMLinkWorkSpace15);
+									if (ws15 != null)
 									{
-										authenticated = iAMLinkWorkSpace.AuthenticateVault(address as AMLinkDocAddress);
+										authenticated = ws15.AuthenticateVault(address as AMLinkDocAddress);
 									}
 								}
 							}
 							finally
 							{
-								aMLinkWorkSpaceClass.EnableUI = 0;
+								linkWorkSpace.EnableUI = 0;
 								if (address != null)
 								{
 									// The COM wrapper for the address is released in finally, so
