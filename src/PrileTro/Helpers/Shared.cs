@@ -172,7 +172,6 @@ namespace PrileTro.Helpers
         {
             bool bSuccess = false;
             RegistryKey key = null;
-            string sKeyPath = string.Empty;
 
             try
             {
@@ -261,10 +260,8 @@ namespace PrileTro.Helpers
             throw (new AssemblyImportStopException(""));
         }
 
-        public static void ShowUserMsgAndStop(string sMsgID)
+        public static void ShowUserMsgAndStop(string sMsg)
         {
-            string sMsg = sMsgID;
-
             if (String.IsNullOrEmpty(sMsg))
                 sMsg = Resources.Resources.Shared_ErrorMsg2;
 
@@ -365,7 +362,6 @@ namespace PrileTro.Helpers
             bool fOK = true;
             string errMsg = string.Empty;
             AskResInd resIdx = AskResInd.eGenericError;
-            string sFName = fName;
 
             if (resCode != 0)
             {
@@ -410,7 +406,7 @@ namespace PrileTro.Helpers
 
                 errorTxt = errMsg;
 
-                AskUser(sFName, resIdx, errMsg);
+                AskUser(fName, resIdx, errMsg);
             }
 
             return fOK;
@@ -425,7 +421,6 @@ namespace PrileTro.Helpers
             bool fOK = true;
             string errMsg = errTxt;
             AskResInd resIdx = AskResInd.eGenericError;
-            string sFName = fName;
 
             bool bUndefValue = false;
             DOCUPDT_ERRORVALUES errValue = 0;
@@ -503,7 +498,7 @@ namespace PrileTro.Helpers
                 if (!string.IsNullOrEmpty(errMsg))
                     errorTxt = errMsg;
 
-                AskUser(sFName, resIdx, errMsg);
+                AskUser(fName, resIdx, errMsg);
             }
 
             return fOK;
