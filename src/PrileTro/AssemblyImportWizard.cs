@@ -121,11 +121,11 @@ namespace PrileTro
 		private void AssemblyImportWizard_Load(object sender, EventArgs e)
 		{
 			SetFormStrings();
-			string productToolFamily = string.Empty;
-			if (Shared.RegGetString(Registry.LocalMachine, "SOFTWARE\\Teldavio", "Active Product", ref productToolFamily))
+			string activeProduct = string.Empty;
+			if (Shared.RegGetString(Registry.LocalMachine, "SOFTWARE\\Teldavio", "Active Product", ref activeProduct))
 			{
 				string productPathName = string.Empty;
-				if (Shared.RegGetString(Registry.LocalMachine, $"SOFTWARE\\Teldavio\\{productToolFamily.Trim()}\\CurrentVersion", "PathName", ref productPathName))
+				if (Shared.RegGetString(Registry.LocalMachine, $"SOFTWARE\\Teldavio\\{activeProduct.Trim()}\\CurrentVersion", "PathName", ref productPathName))
 				{
 					string fileName = Path.GetFileNameWithoutExtension(Application.ExecutablePath);
 					// The log goes next to the active product's executable and is named after this
@@ -157,7 +157,7 @@ namespace PrileTro
 				// A missing value, or zero, keeps the importer's default for UseOrgFileName. Only
 				// a nonzero CurrentUser value turns it off.
 				int CalculateFileName = 0;
-				if (Shared.RegGetDWord(Registry.CurrentUser, $"SOFTWARE\\Teldavio\\{productToolFamily.Trim()}\\CurrentVersion\\AssemblyImport", "CalculateFileName", ref CalculateFileName) && CalculateFileName != 0)
+				if (Shared.RegGetDWord(Registry.CurrentUser, $"SOFTWARE\\Teldavio\\{activeProduct.Trim()}\\CurrentVersion\\AssemblyImport", "CalculateFileName", ref CalculateFileName) && CalculateFileName != 0)
 				{
 					this.asmImporter.UseOrgFileName = false;
 				}
@@ -168,11 +168,11 @@ namespace PrileTro
 
 		private void InitLocale()
 		{
-			string productToolFamily = string.Empty;
-			if (Shared.RegGetString(Registry.LocalMachine, "SOFTWARE\\Teldavio", "Active Product", ref productToolFamily))
+			string activeProduct = string.Empty;
+			if (Shared.RegGetString(Registry.LocalMachine, "SOFTWARE\\Teldavio", "Active Product", ref activeProduct))
 			{
 				string productLanguage = string.Empty;
-				if (Shared.RegGetString(Registry.LocalMachine, $"SOFTWARE\\Teldavio\\{productToolFamily.Trim()}\\CurrentVersion", "Language", ref productLanguage))
+				if (Shared.RegGetString(Registry.LocalMachine, $"SOFTWARE\\Teldavio\\{activeProduct.Trim()}\\CurrentVersion", "Language", ref productLanguage))
 				{
 					try
 					{
