@@ -519,12 +519,12 @@ namespace PrileTro
             {
                 if (!string.IsNullOrEmpty(StartFolder))
                 {
-                    string[] sSubDirs = Directory.GetFiles(StartFolder, "*", System.IO.SearchOption.AllDirectories);
-                    foreach (string sDir in sSubDirs)
+                    string[] sFiles = Directory.GetFiles(StartFolder, "*", System.IO.SearchOption.AllDirectories);
+                    foreach (string sFile in sFiles)
                     {
-                        if (!IsTemporaryDoc(sDir))
+                        if (!IsTemporaryDoc(sFile))
                         {
-                            ImportList.Add(sDir);
+                            ImportList.Add(sFile);
                             fileCount++;
                         }
                     }
