@@ -485,7 +485,7 @@ namespace PrileTro.Helpers
                         errMsg = Resources.Resources.DUErrorMsg_RefUpdateIncomplete;
                         // The raw error text is split into lines for the advanced details view,
                         // which AskUser enables when errorCollection is non-empty.
-                        SetDetailedErrorDecs(errTxt);
+                        SetDetailedErrorDesc(errTxt);
                         break;
                     default:
                         resIdx = AskResInd.eGenericError;
@@ -619,7 +619,7 @@ namespace PrileTro.Helpers
         /// Replaces the detail list with the non-empty lines of the text; \r\n pairs give no blank
         /// entries because of RemoveEmptyEntries.
         /// </summary>
-        public static void SetDetailedErrorDecs(string errDescription)
+        public static void SetDetailedErrorDesc(string errDescription)
         {
             if (errorCollection != null)
                 errorCollection.Clear();
